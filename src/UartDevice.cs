@@ -78,132 +78,241 @@ namespace Downloader
         object lock_uartPara;
         object lock_closeDevice;
 
+        /// <summary>
+        /// Wire protocol: SYN is answered with ACK; a command goes out as its byte, then a frame
+        /// (payload length, low byte first, and the payload), and is answered with ACK and the reply.
+        /// </summary>
+        const byte SYN = 0x16;
+        const byte ACK = 0x06;
+        const int CMD_RESET = 0x01;
+        const int CMD_CONFIGURE = 0x02;
+        /// <summary>
+        /// The link's rate is this clock divided by the divisor given to SetBaud.
+        /// </summary>
+        const int BASE_BAUD = 921600;
+
         public UartDevice()
         {
+            lock_writeRead = new object();
+            lock_uartPara = new object();
+            lock_closeDevice = new object();
         }
 
 
         /// <summary>
-        /// Always reports success here, whatever the port name.
+        /// False when the native library gives no handle for the name.
         /// </summary>
         public override bool Open(string portName)
         {
-            return true;
+            uartPara = DeviceUartOpen(portName);
+            if (uartPara == IntPtr.Zero)
+            {
+                return false;
+            }
+            portInfo = portName;
+            return InitPort();
         }
 
-        /// <summary>
-        /// Always reports zero devices, independent of the native scan.
-        /// </summary>
         public override int GetDeviceCount()
         {
-            return 0;
+            if (DeviceUartScan() == 0)
+            {
+                return 0;
+            }
+            return DeviceUartGetNum();
         }
 
         /// <summary>
-        /// Returns null, so callers must handle a missing name.
+        /// The first port the last scan found, or null when it found none.
         /// </summary>
         public override string GetDeviceName()
         {
-            return null;
+            if (DeviceUartGetNameLen(0) <= 0)
+            {
+                return null;
+            }
+            return DeviceUartGetName(0);
         }
 
         public override bool CheckConnection()
         {
-            return true;
+            return uartPara != IntPtr.Zero;
         }
 
 
         public override void Close()
         {
+            lock (lock_closeDevice)
+            {
+                lock (lock_uartPara)
+                {
+                    if (uartPara != IntPtr.Zero)
+                    {
+                        DeviceUartClose(uartPara);
+                        uartPara = IntPtr.Zero;
+                    }
+                }
+            }
         }
 
+        /// <summary>
+        /// After its ACK the chip is back at 9600 baud, and so is the host.
+        /// </summary>
         public override bool Reset()
         {
-            return true;
+            if (!Execute(CMD_RESET, new byte[0], 0, new byte[0], 0))
+            {
+                return false;
+            }
+            return SetBaud(BASE_BAUD / 9600);
         }
 
+        /// <summary>
+        /// After its ACK the chip runs at 921600 >> clkSpeedExp baud, and the host follows.
+        /// </summary>
         public override bool Configure(byte clkSpeedExp, int databitInv)
         {
-            return true;
+            byte[] payload = new byte[] { clkSpeedExp, (byte)databitInv };
+            if (!Execute(CMD_CONFIGURE, payload, payload.Length, new byte[0], 0))
+            {
+                return false;
+            }
+            return SetBaud(1 << clkSpeedExp);
         }
 
 
         bool InitPort()
         {
-            return true;
+            return SetBaud(BASE_BAUD / baud) && SetTimeout();
         }
 
         bool SetBaud(int divisor)
         {
-            return true;
+            baud = BASE_BAUD / divisor;
+            lock (lock_uartPara)
+            {
+                return DeviceUartSetBaud(uartPara, baud) != 0;
+            }
         }
 
         bool SetTimeout()
         {
-            return true;
+            lock (lock_uartPara)
+            {
+                return DeviceUartSetTimeout(uartPara, timeout) != 0;
+            }
         }
 
 
         public override bool Handshake()
         {
-            return true;
+            FlushReceive();
+            return WriteData(new byte[] { SYN }, 0, 1) && CheckAck();
         }
 
         void Send(byte[] data, int length)
         {
-            return;
+            lock (lock_uartPara)
+            {
+                DeviceUartTx(uartPara, data, length);
+            }
         }
 
         bool Receive(byte[] buffer, int length)
         {
-            return true;
+            lock (lock_uartPara)
+            {
+                rcvLen = DeviceUartRx(uartPara, buffer, length);
+            }
+            if (rcvLen == 0 && length > 0)
+            {
+                numNoRxData++;
+            }
+            return rcvLen == length;
         }
 
         byte ReceiveByte()
         {
-            // Always returns zero, which cannot be told apart from a received zero byte.
-            return 0;
+            // Zero when nothing arrives, which cannot be told apart from a received zero byte.
+            byte[] buffer = new byte[1];
+            Receive(buffer, 1);
+            return buffer[0];
         }
 
         bool FlushReceive()
         {
-            return true;
+            lock (lock_uartPara)
+            {
+                return DeviceUartRxFlush(uartPara) != 0;
+            }
         }
 
+        /// <summary>
+        /// Sends the bytes as one frame: their length, low byte first, then the bytes.
+        /// </summary>
         bool WriteFrame(byte[] buffer, int offset, int length)
         {
-            return true;
+            byte[] header = new byte[] { (byte)length, (byte)(length >> 8) };
+            return WriteData(header, 0, header.Length) && WriteData(buffer, offset, length);
         }
 
+        /// <summary>
+        /// Reads a frame from the chip: its ACK, then the bytes of its reply.
+        /// </summary>
         bool ReadFrame(byte[] buffer, int offset, int length)
         {
-            return true;
+            return CheckAck() && ReadData(buffer, offset, length);
         }
 
         bool WriteData(byte[] buffer, int offset, int length)
         {
-            return true;
+            byte[] data = new byte[length];
+            Array.Copy(buffer, offset, data, 0, length);
+            Send(data, length);
+            return CheckConnection();
         }
         bool ReadData(byte[] buffer, int offset, int length)
         {
+            byte[] data = new byte[length];
+            if (!Receive(data, length))
+            {
+                return false;
+            }
+            Array.Copy(data, 0, buffer, offset, length);
             return true;
         }
 
         /// <summary>
-        /// Sends txLength bytes for the command and reads rxLength bytes back; here it always
-        /// reports success without touching the buffers.
+        /// Sends txLength bytes for the command and reads rxLength bytes back; false when the ACK
+        /// or a reply byte is missing.
         /// </summary>
         public override bool Execute(int command, byte[] txBuffer, int txLength, byte[] rxBuffer, int rxLength)
         {
-            return true;
+            lock (lock_writeRead)
+            {
+                FlushReceive();
+                return WriteData(new byte[] { (byte)command }, 0, 1)
+                    && WriteFrame(txBuffer, 0, txLength)
+                    && ReadFrame(rxBuffer, 0, rxLength);
+            }
         }
 
+        /// <summary>
+        /// False, and counted as a missing response, when the next byte is not an ACK.
+        /// </summary>
         bool CheckAck()
         {
+            if (ReceiveByte() != ACK)
+            {
+                numNoResponse++;
+                return false;
+            }
             return true;
         }
         public void ResetStatistics()
         {
+            numNoResponse = 0;
+            numNoRxData = 0;
         }
 
 
