@@ -1,5 +1,9 @@
+using System;
+using System.Net;
+using System.Text;
 using System.Windows.Forms;
 using Downloader;
+using Newtonsoft.Json;
 
 namespace Downloader
 {
@@ -14,24 +18,74 @@ namespace Downloader
         
         public static void CleanUp()
         {
+            if (Session != null)
+            {
+                ((WebClient)Session).Dispose();
+                Session = null;
+            }
         }
 
+        /// <summary>
+        /// Posts the request as JSON to GlobalSettings.Server; null when the server can't be
+        /// reached or its answer isn't JSON.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Downloader.HttpResult Post(object request)
         {
-            return null;
+            if (Session == null)
+            {
+                WebClient client = new WebClient();
+                client.Encoding = Encoding.UTF8;
+                Session = client;
+            }
+            WebClient session = (WebClient)Session;
+            try
+            {
+                session.Headers[HttpRequestHeader.ContentType] = "application/json";
+                string answer = session.UploadString((string)GlobalSettings.Server, JsonConvert.SerializeObject(request));
+                return JsonConvert.DeserializeObject<HttpResult>(answer);
+            }
+            catch (WebException)
+            {
+                return null;
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static byte[] GetAuthentication(int chipId, int chipVersion, object response)
         {
-            return null;
+            AuthenticateStruct request = new AuthenticateStruct();
+            request.chipid = chipId;
+            request.chipver = chipVersion;
+            request.authent = (byte[])response;
+            HttpResult result = Post(request);
+            if (result == null || !result.result)
+            {
+                return null;
+            }
+            return result.authent;
         }
 
+        /// <summary>
+        /// False only when the server names a newer version than the program's.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool CheckUpdate()
         {
-            return true;
+            HttpResult request = new HttpResult();
+            request.action = "update";
+            request.version = Application.ProductVersion;
+            HttpResult result = Post(request);
+            Version latest;
+            if (result == null || !Version.TryParse(result.version, out latest))
+            {
+                return true;
+            }
+            return latest <= new Version(Application.ProductVersion);
         }
     }
 }
