@@ -167,13 +167,18 @@ namespace Downloader.Properties
         }
 
         /// <summary>
-        /// Always returns null in the code as shown, whatever identifier is passed, including
-        /// Guid.Empty.
+        /// The display name the table holds for the identifier; null when it lacks it or the
+        /// table is null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetName(System.Guid e)
         {
-            return null;
+            string name;
+            if (names == null || !names.TryGetValue(e, out name))
+            {
+                return null;
+            }
+            return name;
         }
         /// <summary>
         /// The argument is ignored and the result is always true, so the constructor as shown
@@ -346,12 +351,12 @@ namespace Downloader.Properties
         }
 
         /// <summary>
-        /// Always true as shown and independent of whether the constructor filled the table.
+        /// Whether the constructor filled the name table.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsAvailable()
         {
-            return true;
+            return names != null;
         }
         /// <summary>
         /// Always true as shown; it does not check the identifiers or the name table.
