@@ -6,8 +6,8 @@ using Downloader;
 namespace Downloader
 {
     /// <summary>
-    /// Entry point that allows one running copy unless the user agrees to continue alongside the
-    /// existing one.
+    /// Entry point that allows one running copy unless the user chooses to keep this start
+    /// alongside the existing one.
     /// </summary>
     static class Program
     {
@@ -31,10 +31,9 @@ namespace Downloader
             }
             else
             {
-                // Shown only when another copy already owns the mutex; any answer other than Yes
-                // ends this start.
+                // Shown only when another copy already owns the mutex; Yes ends this start.
                 DialogResult answer = MessageBox.Show(null, "软件正在运行，需要终止吗?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (answer != System.Windows.Forms.DialogResult.Yes)
+                if (answer == System.Windows.Forms.DialogResult.Yes)
                 {
                     return;
                 }
