@@ -23,19 +23,34 @@ namespace Downloader.Tests
             }
         }
 
-        [Fact]
-        public void MainShowsTheMainWindowAndReturnsWhenItCloses()
+        static Thread StartMain()
         {
             GlobalSettings.MainWindow = null;
             Thread thread = new Thread(() => typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Form window = null;
-            for (int i = 0; i < 200 && (window == null || !window.IsHandleCreated); i++)
+            return thread;
+        }
+
+        /// <summary>
+        /// Waits, while Main runs, for the form that find gives to have its window.
+        /// </summary>
+        static Form WaitForForm(Thread thread, Func<Form> find)
+        {
+            Form form = null;
+            for (int i = 0; i < 200 && thread.IsAlive && (form == null || !form.IsHandleCreated); i++)
             {
                 Thread.Sleep(100);
-                window = GlobalSettings.MainWindow as Form;
+                form = find();
             }
+            return form;
+        }
+
+        [Fact]
+        public void MainShowsTheMainWindowAndReturnsWhenItCloses()
+        {
+            Thread thread = StartMain();
+            Form window = WaitForForm(thread, () => GlobalSettings.MainWindow as Form);
             Assert.NotNull(window);
             Assert.Equal("Downloader", window.Text);
             window.Invoke(new Action(window.Close));
@@ -47,26 +62,13 @@ namespace Downloader.Tests
         [InlineData(DialogResult.No, true)]
         public void SecondStartEndsWhenTheUserAgreesToTerminate(DialogResult answer, bool showsMainWindow)
         {
-            GlobalSettings.MainWindow = null;
             using (Mutex running = new Mutex(false, "Downloader_{9C66F55D-9516-444c-B282-53B921789681}"))
             {
-                Thread thread = new Thread(() => typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.Start();
-                Form prompt = null;
-                for (int i = 0; i < 200 && (prompt == null || !prompt.IsHandleCreated); i++)
-                {
-                    Thread.Sleep(100);
-                    prompt = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-                }
+                Thread thread = StartMain();
+                Form prompt = WaitForForm(thread, () => Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
                 Assert.NotNull(prompt);
                 prompt.Invoke(new Action(() => prompt.DialogResult = answer));
-                Form window = null;
-                for (int i = 0; i < 50 && thread.IsAlive && (window == null || !window.IsHandleCreated); i++)
-                {
-                    Thread.Sleep(100);
-                    window = GlobalSettings.MainWindow as Form;
-                }
+                Form window = WaitForForm(thread, () => GlobalSettings.MainWindow as Form);
                 Assert.Equal(showsMainWindow, window != null);
                 if (window != null)
                 {
