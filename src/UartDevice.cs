@@ -14,28 +14,28 @@ namespace Downloader
     {
         /* P/Invoke methods */
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_Open", CharSet = CharSet.Unicode)]
-        static extern IntPtr DeviceUartOpen(string p0);
+        static extern IntPtr DeviceUartOpen(string portName);
 
         /// <summary>
         /// Takes the handle returned by DeviceUartOpen.
         /// </summary>
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_Close", CharSet = CharSet.Unicode)]
-        static extern void DeviceUartClose(IntPtr p0);
+        static extern void DeviceUartClose(IntPtr handle);
 
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_SetBaud", CharSet = CharSet.Unicode)]
-        static extern int DeviceUartSetBaud(IntPtr p0, int p1);
+        static extern int DeviceUartSetBaud(IntPtr handle, int baud);
 
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_SetTimeout", CharSet = CharSet.Unicode)]
-        static extern int DeviceUartSetTimeout(IntPtr p0, int p1);
+        static extern int DeviceUartSetTimeout(IntPtr handle, int timeout);
 
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_RxFlush", CharSet = CharSet.Unicode)]
-        static extern int DeviceUartRxFlush(IntPtr p0);
+        static extern int DeviceUartRxFlush(IntPtr handle);
 
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_Tx", CharSet = CharSet.Unicode)]
-        static extern int DeviceUartTx(IntPtr p0, byte[] p1, int p2);
+        static extern int DeviceUartTx(IntPtr handle, byte[] buffer, int length);
 
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_Rx", CharSet = CharSet.Unicode)]
-        static extern int DeviceUartRx(IntPtr p0, byte[] p1, int p2);
+        static extern int DeviceUartRx(IntPtr handle, byte[] buffer, int length);
 
         /// <summary>
         /// Enumeration goes Scan, then GetNum for the count, then GetName or GetNameLen by index.
@@ -50,10 +50,10 @@ namespace Downloader
         /// The returned string is marshalled by the runtime from a native pointer.
         /// </summary>
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_GetName", CharSet = CharSet.Unicode)]
-        static extern string DeviceUartGetName(int p0);
+        static extern string DeviceUartGetName(int index);
 
         [DllImport("dlls\\DeviceUart.dll", EntryPoint = "deviceUart_GetNameLen", CharSet = CharSet.Unicode)]
-        static extern int DeviceUartGetNameLen(int p0);
+        static extern int DeviceUartGetNameLen(int index);
 
 
         /// <summary>
