@@ -171,10 +171,10 @@ namespace Downloader.Properties
         /// table is null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static string GetName(System.Guid e)
+        internal static string GetName(Guid id)
         {
             string name;
-            if (names == null || !names.TryGetValue(e, out name))
+            if (names == null || !names.TryGetValue(id, out name))
             {
                 return null;
             }
