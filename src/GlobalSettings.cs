@@ -1,5 +1,3 @@
-using Downloader;
-
 namespace Downloader
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using Downloader;
 
 namespace Downloader
 {
@@ -33,7 +32,7 @@ namespace Downloader
             {
                 // Shown only when another copy already owns the mutex; Yes ends this start.
                 DialogResult answer = MessageBox.Show(null, "软件正在运行，需要终止吗?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (answer == System.Windows.Forms.DialogResult.Yes)
+                if (answer == DialogResult.Yes)
                 {
                     return;
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
-using Downloader;
 using Newtonsoft.Json;
 
 namespace Downloader
@@ -30,7 +29,7 @@ namespace Downloader
         /// reached or its answer isn't JSON.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static Downloader.HttpResult Post(object request)
+        public static HttpResult Post(object request)
         {
             if (Session == null)
             {

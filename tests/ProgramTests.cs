@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Downloader;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

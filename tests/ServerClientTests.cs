@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Downloader;
 using Xunit;
 
 namespace Downloader.Tests
